@@ -61,7 +61,7 @@ public class Program
             return;
         }
         new GameObject("Manager").AddComponent<Manager>();
-        new GameObject("StartButton").AddComponent<StartButton>().style = Style("Start", 0);
+        new GameObject("StartButton").AddComponent<StartButton>().style = Style("Start", 24);
         new GameObject("WeightText").AddComponent<WeightText>();
         ResultWindow resultWindow = new GameObject("ResultWindow").AddComponent<ResultWindow>();
         resultWindow.textStyle = Style("ResultText", 18);

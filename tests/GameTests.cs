@@ -15,7 +15,11 @@ public class GameTests
     // 新しいデータフォルダで起動する。
     static void Launch(bool firstLaunch = false, SystemLanguage language = SystemLanguage.English)
     {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "clown-test-" + Guid.NewGuid());
+        Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "PlayerData");
+        if (Directory.Exists(Application.persistentDataPath))
+        {
+            Directory.Delete(Application.persistentDataPath, true);
+        }
         Application.systemLanguage = language;
         if (!firstLaunch)
         {
