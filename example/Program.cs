@@ -101,10 +101,9 @@ public class Program
     static void Touch()
     {
         SpecialItem item = UnityEngine.Object.FindObjectOfType<SpecialItem>();
-        GameObject player = Engine.Objects.FirstOrDefault(o => o.layer == 8);
-        if (item != null && player != null)
+        if (item != null)
         {
-            item.gameObject.SendMessage("OnTriggerEnter2D", player.GetComponent<Collider2D>());
+            item.gameObject.SendMessage("OnTriggerEnter2D", Engine.Objects.First(o => o.layer == 8).GetComponent<Collider2D>());
         }
     }
 

@@ -60,6 +60,11 @@ public class GameTests
         Engine.Run(0);
     }
 
+    static void TouchByPlayer()
+    {
+        Touch(Engine.Objects.First(o => o.name == "Player"));
+    }
+
     static void Fall()
     {
         Find<Manager>().GameOver();
@@ -125,7 +130,7 @@ public class GameTests
         Assert.Contains("[Start]", Engine.Drawn);
         Pause(true);
         WeightText weightText = StartRound();
-        Touch(Engine.Objects.First(o => o.name == "Player"));
+        TouchByPlayer();
         Fall();
         weightText.ramenCount = 2;
         weightText.cakeCount = 1;
@@ -172,7 +177,7 @@ public class GameTests
         Assert.Equal(3, Engine.Objects.Count(o => o.name == "SpecialItem"));
         Assert.Equal(100f, weightText.getWeight());
 
-        Touch(Engine.Objects.First(o => o.name == "Player"));
+        TouchByPlayer();
         Assert.Equal(2, Engine.Objects.Count(o => o.name == "SpecialItem"));
         Assert.Equal(95f, weightText.getWeight());
         Assert.True(Shown("AddWeightText(Clone)"));
@@ -203,7 +208,7 @@ public class GameTests
         Launch();
         Pause(true);
         StartRound();
-        Touch(Engine.Objects.First(o => o.name == "Player"));
+        TouchByPlayer();
         Pause(false);
         Engine.Run(0.5f);
         Fall();
@@ -220,7 +225,7 @@ public class GameTests
         Launch();
         Pause(true);
         StartRound();
-        Touch(Engine.Objects.First(o => o.name == "Player"));
+        TouchByPlayer();
         Fall();
         Assert.Contains("Lowest weight: 95.0kg", Engine.Drawn);
         Assert.DoesNotContain(Engine.Drawn, text => text.StartsWith("Under"));
