@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// 各ジョブを、起動（example）が組み立てるシーンを通してプレイヤーのように動かす。
+/// ゲームの各機能を、起動（example）が組み立てるシーンを通してプレイヤーのように動かす。
 /// </summary>
 public class GameTests
 {
